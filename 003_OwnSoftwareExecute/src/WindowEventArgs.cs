@@ -1,0 +1,7 @@
+using System;
+
+public class WindowEventArgs : EventArgs
+{
+    
+	public WindowEventArgs(){}
+}
