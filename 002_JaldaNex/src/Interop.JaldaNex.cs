@@ -9,7 +9,6 @@ namespace JaldaNex
     /// Takes no arguments, so a handler learns only that a message has arrived; reading its text
     /// needs a separate GetSMS call.
     /// </summary>
-    [TypeLibType((short)16)]
     [ComVisible(false)]
     public delegate void _DSVIPSDKEvents_IncomingSMSEventHandler();
 
@@ -70,7 +69,6 @@ namespace JaldaNex
     /// ID is the value the object passes back when a send completes, which lets the caller match it
     /// to an earlier SendSMS call.
     /// </summary>
-    [TypeLibType((short)16)]
     [ComVisible(false)]
     public delegate void _DSVIPSDKEvents_SMSSentEventHandler(int ID);
 
@@ -149,6 +147,31 @@ namespace JaldaNex
         [DispId(19)]
         [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
         public virtual extern bool OpenSimulationFile();
+        public virtual extern event _DSVIPSDKEvents_SMSSentEventHandler SMSSent;
+        public virtual extern event _DSVIPSDKEvents_IncomingSMSEventHandler IncomingSMS;
+    }
+
+    /// <summary>
+    /// The unit's coclass interface: new SVIPSDK() creates an SVIPSDKClass.
+    /// </summary>
+    [ComImport]
+    [Guid("017A8BB4-34D9-476C-BA52-EEB70B3626DB")]
+    [CoClass(typeof(SVIPSDKClass))]
+    public interface SVIPSDK : _DSVIPSDK, _DSVIPSDKEvents_Event
+    {
+    }
+
+    /// <summary>
+    /// The managed events of _DSVIPSDKEvents; the runtime hands += and -= to
+    /// _DSVIPSDKEvents_EventProvider.
+    /// </summary>
+    [ComEventInterface(typeof(_DSVIPSDKEvents), typeof(_DSVIPSDKEvents_EventProvider))]
+    [TypeLibType((short)16)]
+    [ComVisible(false)]
+    public interface _DSVIPSDKEvents_Event
+    {
+        event _DSVIPSDKEvents_SMSSentEventHandler SMSSent;
+        event _DSVIPSDKEvents_IncomingSMSEventHandler IncomingSMS;
     }
 
     [ComImport]
