@@ -35,16 +35,15 @@ int EnumWindows(EnumWindowsProc ewp, int lParam)
 int GetWindowText(int hWnd, char *title, int size)
 {
 	char *name = NULL;
-	int len = 0;
-	if (size > 0)
-		title[0] = '\0';
-	if (size > 0 && display() && XFetchName(display(), (Window)hWnd, &name) && name) {
+	if (size <= 0)
+		return 0;
+	title[0] = '\0';
+	if (display() && XFetchName(display(), (Window)hWnd, &name) && name) {
 		strncpy(title, name, size - 1);
 		title[size - 1] = '\0';
-		len = strlen(title);
 		XFree(name);
 	}
-	return len;
+	return strlen(title);
 }
 
 int SetWindowPos(int hwnd, int hWndInsertAfter, int x, int y, int cx, int cy, int wFlags)

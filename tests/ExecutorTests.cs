@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using OwnSoftwareExecute;
@@ -30,7 +31,7 @@ public class ExecutorTests
 		}
 		Process player = null;
 		for (int i = 0; i < 50 && player == null; i++, Thread.Sleep(100))
-			player = Array.Find(Process.GetProcessesByName("vlc"), p => true);
+			player = Process.GetProcessesByName("vlc").FirstOrDefault();
 		Assert.NotNull(player);
 		string cmdline = File.ReadAllText("/proc/" + player.Id + "/cmdline");
 		player.Kill();
