@@ -118,7 +118,7 @@ namespace OwnSoftwareExecute
 			RegistryKey main_key;
 			try
 			{
-				main_key = Registry.LocalMachine.OpenSubKey("Software\\Zentatix\\FleetDVD", true);
+				main_key = Registry.LocalMachine.OpenSubKey("Software\\Zentatix\\FleetDVD", false);
 				cmd_string = (string)main_key.GetValue("Path");
 				volume = (string)main_key.GetValue("Volume");
 				drive = (string)main_key.GetValue("Drive");

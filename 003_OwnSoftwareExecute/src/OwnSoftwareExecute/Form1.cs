@@ -154,7 +154,6 @@ namespace OwnSoftwareExecute
 			try
 			{
 				Form1 aid = new Form1();
-				aid.InitializeComponent();
 				if (aid.GetCopyProtectionCheckStatus())
 				{
 					/* Here the real work goes on executing */
