@@ -79,8 +79,8 @@ namespace JaldaNex
     /// </summary>
     [ComImport]
     [Guid("2B7DFCEA-FB74-42DE-BE7A-BDEE7A294811")]
-    [TypeLibType((short)34)]
-    [ClassInterface((short)0)]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate | TypeLibTypeFlags.FControl)]
+    [ClassInterface(ClassInterfaceType.None)]
     [ComSourceInterfaces("JaldaNex._DSVIPSDKEvents\0\0")]
     public class SVIPSDKClass : _DSVIPSDK, SVIPSDK, _DSVIPSDKEvents_Event
     {
@@ -166,7 +166,7 @@ namespace JaldaNex
     /// _DSVIPSDKEvents_EventProvider.
     /// </summary>
     [ComEventInterface(typeof(_DSVIPSDKEvents), typeof(_DSVIPSDKEvents_EventProvider))]
-    [TypeLibType((short)16)]
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public interface _DSVIPSDKEvents_Event
     {
@@ -176,8 +176,8 @@ namespace JaldaNex
 
     [ComImport]
     [Guid("017A8BB4-34D9-476C-BA52-EEB70B3626DB")]
-    [TypeLibType((short)4112)]
-    [InterfaceType((short)2)]
+    [TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface _DSVIPSDK
     {
         [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
@@ -237,9 +237,9 @@ namespace JaldaNex
     /// implements them. DispIds 1 and 2 must match what the object fires.
     /// </summary>
     [ComImport]
-    [InterfaceType((short)2)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [Guid("DE0218F6-4567-4F19-ADEE-214B92C9F91F")]
-    [TypeLibType((short)4096)]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable)]
     public interface _DSVIPSDKEvents
     {
         [DispId(1)]

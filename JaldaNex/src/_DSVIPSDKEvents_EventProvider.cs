@@ -18,9 +18,9 @@ namespace JaldaNex
 		private void Init()
 		{ 
 			System.Runtime.InteropServices.UCOMIConnectionPoint pCP = null;
-			Guid tmpGuid = new Guid(0xDE0218F6, 0x4567, 0x4F19, 0xAD, 0xEE, 0x21, 0x4B, 0x92, 0xC9, 0xF9, 0x1F);
+			Guid tmpGuid = typeof(_DSVIPSDKEvents).GUID;
 			m_ConnectionPointContainer.FindConnectionPoint(ref tmpGuid, out pCP);
-			this.m_ConnectionPoint = (System.Runtime.InteropServices.UCOMIConnectionPoint) pCP;
+			this.m_ConnectionPoint = pCP;
 			this.m_aEventSinkHelpers = new ArrayList();
 		}
 
