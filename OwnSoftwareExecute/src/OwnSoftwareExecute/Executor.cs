@@ -230,11 +230,7 @@ namespace OwnSoftwareExecute
 			if (sb.ToString() == "Main") 
 			{
                 /* Move windows backwards in Z-Order */
-                const int swpNOSIZE = 0x0001;
-                const int swpNOMOVE = 0x0002;
-                const int swpNOACTIVATE = 0x0010;
-
-                SetWindowPos(hWnd, HWND_BOTTOM, 0, 0, 0, 0, swpNOSIZE | swpNOMOVE | swpNOACTIVATE);
+                SetWindowPos(hWnd, HWND_BOTTOM, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE | SWP_NOACTIVATE);
 			}
 			return true;
 		} // static bool SVIPShellControl(int hWnd, int lParam)
@@ -246,12 +242,8 @@ namespace OwnSoftwareExecute
             if (sb.ToString() == "CoPilot")
             {
                 /* Move windows backwards in Z-Order */
-                const int swpNOSIZE = 0x0001;
-                const int swpNOMOVE = 0x0002;
-                const int swpNOACTIVATE = 0x0010;
-
                 /* Set CoPilot window at the bottom of the Z-Order */
-                SetWindowPos(hWnd, HWND_BOTTOM, 0, 0, 0, 0, swpNOSIZE | swpNOMOVE | swpNOACTIVATE);
+                SetWindowPos(hWnd, HWND_BOTTOM, 0, 0, 0, 0, SWP_NOSIZE | SWP_NOMOVE | SWP_NOACTIVATE);
             }
 			return true;
 		} // static bool PushBackNavigationWindow(int hWnd, int lParam)
