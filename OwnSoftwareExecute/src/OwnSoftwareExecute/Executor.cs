@@ -10,7 +10,7 @@ namespace OwnSoftwareExecute
 {
 	/// <summary>
 	/// Executor Launch and positions the different Windows
-	/// in the FleeDVD system
+	/// in the FleetDVD system
 	/// </summary>
 	public class Executor
 	{
@@ -68,22 +68,22 @@ namespace OwnSoftwareExecute
             /* If VLC Controller is running this software was not executed on
              * startup, exit! */
 
-            System.Diagnostics.Process[] ac = System.Diagnostics.Process.GetProcessesByName("vlc"); 
-            if (ac.Length > 0)
+            System.Diagnostics.Process[] vlc_processes = System.Diagnostics.Process.GetProcessesByName("vlc"); 
+            if (vlc_processes.Length > 0)
             {
-                EnumWindowsProc aidep;
+                EnumWindowsProc callback;
 
-                aidep = new EnumWindowsProc(PushBackNavigationWindow);
-                EnumWindows(aidep, 0);
+                callback = new EnumWindowsProc(PushBackNavigationWindow);
+                EnumWindows(callback, 0);
 
-                aidep = new EnumWindowsProc(SVIPShellControl);
-                EnumWindows(aidep, 0);
+                callback = new EnumWindowsProc(SVIPShellControl);
+                EnumWindows(callback, 0);
 
-                aidep = new EnumWindowsProc(BringVideoWindowOntop);
-                EnumWindows(aidep, 0);
+                callback = new EnumWindowsProc(BringVideoWindowOntop);
+                EnumWindows(callback, 0);
 
-                aidep = new EnumWindowsProc(BringControllerWindowOntop);
-                EnumWindows(aidep, 0);
+                callback = new EnumWindowsProc(BringControllerWindowOntop);
+                EnumWindows(callback, 0);
 
                 return;
             }

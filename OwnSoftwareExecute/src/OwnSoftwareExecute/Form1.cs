@@ -157,7 +157,7 @@ namespace OwnSoftwareExecute
 				if (aid.GetCopyProtectionCheckStatus())
 				{
 					/* Here the real work goes on executing */
-					Executor aidexec = new Executor();
+					new Executor();
 				} 
 			} 
 			catch(Exception e)
